@@ -1,0 +1,88 @@
+using System;
+
+using UnityEngine;
+
+[Serializable]
+public class DoorScr : MonoBehaviour
+{
+	public float currentRotation;
+	public float totalRotation;
+	public float rotateSpeed;
+	public bool openingDoor;
+	public bool closingDoor;
+	public bool doorIsOpen;
+	public AudioSource doorOpenSnd;
+	public AudioSource doorCloseSnd;
+	public Transform doorOpenSndMesh;
+	public Transform doorCloseSndMesh;
+	public bool reverseOpen;
+	public bool isLocked;
+	public bool isHouseDoor;
+	public bool isBasementDoor;
+	public virtual void  Start ()
+	{
+		// Both sound meshes need an AudioSource, since their sounds are played later.
+		doorOpenSnd = doorOpenSndMesh.gameObject.GetComponent<AudioSource>();
+		doorCloseSnd = doorCloseSndMesh.gameObject.GetComponent<AudioSource>();
+	}
+	
+	public virtual void  Update ()
+	{
+		bool activeState = true;
+		if (openingDoor == activeState) {
+			if (reverseOpen == false) {
+				currentRotation = rotateSpeed * Time.deltaTime;
+				totalRotation += currentRotation;
+				transform.Rotate(Vector3.down * currentRotation);
+				// Each swing counts up from zero and stops at the first frame reaching 112, so the
+				// final step can carry slightly past 112 degrees.
+				if (!(totalRotation < 112)) {openingDoor = false;}
+			} else {
+				currentRotation = rotateSpeed * Time.deltaTime;
+				totalRotation += currentRotation;
+				transform.Rotate(Vector3.up * currentRotation);
+				if (!(totalRotation < 112)) {openingDoor = false;}
+			}
+		} else if (closingDoor == activeState) {
+			if (reverseOpen == false) {
+				currentRotation = rotateSpeed * Time.deltaTime;
+				totalRotation += currentRotation;
+				transform.Rotate(Vector3.up * currentRotation);
+				// The close sound plays only once the swing has finished.
+				if (!(totalRotation < 112)) {closingDoor = false;doorCloseSnd.Play();}
+			} else {
+				currentRotation = rotateSpeed * Time.deltaTime;
+				totalRotation += currentRotation;
+				transform.Rotate(Vector3.down * currentRotation);
+				if (!(totalRotation < 112)) {closingDoor = false;doorCloseSnd.Play();}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Toggles the door. doorIsOpen flips as soon as a swing starts, not when it ends, and a locked
+	/// door ignores the call.
+	/// </summary>
+	public virtual void  OpenDoor ()
+	{
+		bool activeState = true;
+		if (isLocked == false) {
+			if (doorIsOpen == false) {
+				currentRotation = 0;
+				totalRotation = 0;
+				openingDoor = true;
+				doorIsOpen = true;
+				doorOpenSnd.Play();
+			} else if (doorIsOpen == activeState) {
+				currentRotation = 0;
+				totalRotation = 0;
+				closingDoor = true;
+				doorIsOpen = false;
+			}
+		}
+	}
+	
+	public virtual void Main ()
+	{
+	}
+}
