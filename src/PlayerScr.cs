@@ -275,9 +275,7 @@ public class PlayerScr : MonoBehaviour {
 			if (currentMoveVelocity < 0) {
 				currentMoveVelocity += startMoveVelocity * Time.deltaTime;
 				if (currentMoveVelocity >= 0) {
-					// This clears stopWalking, not stopWalkingBack, so stopWalkingBack stays set
-					// and keeps multiplying a zero speed each frame.
-					stopWalking = false;
+					stopWalkingBack = false;
 					currentMoveVelocity = 0;
 				}
 			}
@@ -285,7 +283,7 @@ public class PlayerScr : MonoBehaviour {
 			else if (currentMoveVelocity > 0) {
 				currentMoveVelocity -= startMoveVelocity * Time.deltaTime;
 				if (currentMoveVelocity <= 0) {
-					stopWalking = false;
+					stopWalkingBack = false;
 					currentMoveVelocity = 0;
 				}
 			}
@@ -307,9 +305,7 @@ public class PlayerScr : MonoBehaviour {
 			else if (currentStrafeVelocity < 0) {
 				currentStrafeVelocity += startMoveVelocity * Time.deltaTime;
 				if (currentStrafeVelocity >= 0) {
-					// Crossing zero here clears the left flag and leaves stopStrafingRight set.
-					// The mirrored block below does the same with the right flag.
-					stopStrafingLeft = false;
+					stopStrafingRight = false;
 					currentStrafeVelocity = 0;
 				}
 			}
@@ -331,7 +327,7 @@ public class PlayerScr : MonoBehaviour {
 			else if (currentStrafeVelocity > 0) {
 				currentStrafeVelocity -= startMoveVelocity * Time.deltaTime;
 				if (currentStrafeVelocity <= 0) {
-					stopStrafingRight = false;
+					stopStrafingLeft = false;
 					currentStrafeVelocity = 0;
 				}
 			}
@@ -343,8 +339,6 @@ public class PlayerScr : MonoBehaviour {
 		// Horizontal movement is flattened before the vertical part is built, so the player's
 		// pitch never adds height.
 		moveDirection.y = 0;
-		// Set to False
-		if (characterController.isGrounded == tempBool1) jumping = false;
 		if (jumping == tempBool1) {
 			if (currentJumpVelocity < jumpForce) {
 				currentJumpVelocity += reduceJumpVelocity * Time.deltaTime;
@@ -362,6 +356,8 @@ public class PlayerScr : MonoBehaviour {
 		moveDirection.y -= gravity * Time.deltaTime;
 		//  Handling of all the movement coming from the player controller.
 		characterController.Move(moveDirection * Time.deltaTime);
+		// Set to False
+		if (characterController.isGrounded == tempBool1) jumping = false;
 		// Controller velocity in local space
 		controllerVelocity = transform.InverseTransformDirection(characterController.velocity);
 		//  Work-around to make sure the player doesn't resume walk speed when he bumps into an object

@@ -99,6 +99,50 @@ public class PlayerScrTests {
 	}
 
 	[Fact]
+	public void EveryStopFlagClearsAtRest () {
+		Input.axes["Vertical"] = -1;
+		Frames(30);
+		Input.axes["Vertical"] = 0;
+		Frames(40);
+		Assert.Equal(0, player.currentMoveVelocity);
+		Assert.False(player.stopWalking || player.stopWalkingBack);
+		// Each reversal releases the stick while the speed still has the other sign.
+		foreach (float side in new float[] { 1, -1 }) {
+			Input.axes["Horizontal"] = side;
+			Frames(30);
+			Input.axes["Horizontal"] = -side;
+			Frames(5);
+			Input.axes["Horizontal"] = 0;
+			Frames(40);
+			Assert.Equal(0, player.currentStrafeVelocity);
+			Assert.False(player.stopStrafingLeft || player.stopStrafingRight);
+		}
+	}
+
+	[Fact]
+	public void JumpsFromTheFloorAndLands () {
+		Frames(1);
+		player.jumping = true;
+		player.currentJumpVelocity = 0;
+		float lastY = 0;
+		// The push falls from jumpForce to 0 over jumpForce / reduceJumpVelocity = 0.5 s.
+		for (int i = 0; i < 28; i++) {
+			Frames(1);
+			Assert.True(Position.y > lastY);
+			lastY = Position.y;
+		}
+		Frames(1);
+		Assert.True(player.fakeJumpVelocity > 0);
+		Frames(1);
+		Assert.Equal(0, player.fakeJumpVelocity, 4);
+		while (Position.y > 0) {
+			Assert.True(player.jumping);
+			Frames(1);
+		}
+		Assert.False(player.jumping);
+	}
+
+	[Fact]
 	public void ReverseTriggerIsKnownByName () {
 		player.OnTriggerStay(new GameObject("Wall").AddComponent<Collider>());
 		Assert.False(player.inReverseTrigger);
