@@ -69,13 +69,16 @@ public class DoorScr : MonoBehaviour
 		if (isLocked == false) {
 			if (doorIsOpen == false) {
 				currentRotation = 0;
-				totalRotation = 0;
+				// A swing that is cut short turns back over only the part it has swung.
+				if (closingDoor == activeState) {totalRotation = 112 - totalRotation;} else {totalRotation = 0;}
+				closingDoor = false;
 				openingDoor = true;
 				doorIsOpen = true;
 				doorOpenSnd.Play();
 			} else if (doorIsOpen == activeState) {
 				currentRotation = 0;
-				totalRotation = 0;
+				if (openingDoor == activeState) {totalRotation = 112 - totalRotation;} else {totalRotation = 0;}
+				openingDoor = false;
 				closingDoor = true;
 				doorIsOpen = false;
 			}

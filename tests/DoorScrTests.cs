@@ -37,6 +37,25 @@ public class DoorScrTests {
 	}
 
 	[Fact]
+	public void CalledMidSwingTurnsBack () {
+		door.OpenDoor();
+		Frames(30);
+		door.OpenDoor();
+		Frames(80);
+		Assert.Equal(1, Math.Cos(door.transform.eulerAngles.y * Math.PI / 180), 5);
+		Assert.False(door.doorIsOpen);
+
+		door.OpenDoor();
+		Frames(80);
+		door.OpenDoor();
+		Frames(30);
+		door.OpenDoor();
+		Frames(80);
+		Assert.Equal(247.5f, door.transform.eulerAngles.y, 2);
+		Assert.Equal("sound: DoorOpenSound\nsound: DoorCloseSound\nsound: DoorOpenSound\nsound: DoorOpenSound\n", sounds.ToString());
+	}
+
+	[Fact]
 	public void ReverseOpenSwingsUp () {
 		door.reverseOpen = true;
 		door.OpenDoor();
