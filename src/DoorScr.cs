@@ -31,27 +31,27 @@ public class DoorScr : MonoBehaviour
 		bool activeState = true;
 		if (openingDoor == activeState) {
 			if (reverseOpen == false) {
-				currentRotation = rotateSpeed * Time.deltaTime;
+				currentRotation = Math.Min(rotateSpeed * Time.deltaTime, 112 - totalRotation);
 				totalRotation += currentRotation;
 				transform.Rotate(Vector3.down * currentRotation);
-				// Each swing counts up from zero and stops at the first frame reaching 112, so the
-				// final step can carry slightly past 112 degrees.
+				// Each swing counts up to 112 and its last step is cut to what is left, so every
+				// swing ends at exactly 112 degrees.
 				if (!(totalRotation < 112)) {openingDoor = false;}
 			} else {
-				currentRotation = rotateSpeed * Time.deltaTime;
+				currentRotation = Math.Min(rotateSpeed * Time.deltaTime, 112 - totalRotation);
 				totalRotation += currentRotation;
 				transform.Rotate(Vector3.up * currentRotation);
 				if (!(totalRotation < 112)) {openingDoor = false;}
 			}
 		} else if (closingDoor == activeState) {
 			if (reverseOpen == false) {
-				currentRotation = rotateSpeed * Time.deltaTime;
+				currentRotation = Math.Min(rotateSpeed * Time.deltaTime, 112 - totalRotation);
 				totalRotation += currentRotation;
 				transform.Rotate(Vector3.up * currentRotation);
 				// The close sound plays only once the swing has finished.
 				if (!(totalRotation < 112)) {closingDoor = false;doorCloseSnd.Play();}
 			} else {
-				currentRotation = rotateSpeed * Time.deltaTime;
+				currentRotation = Math.Min(rotateSpeed * Time.deltaTime, 112 - totalRotation);
 				totalRotation += currentRotation;
 				transform.Rotate(Vector3.down * currentRotation);
 				if (!(totalRotation < 112)) {closingDoor = false;doorCloseSnd.Play();}

@@ -25,7 +25,7 @@ public class DoorScrTests {
 		door.OpenDoor();
 		Assert.Equal("sound: DoorOpenSound\n", sounds.ToString());
 		Frames(80);
-		Assert.Equal(247.5f, door.transform.eulerAngles.y, 2);
+		Assert.Equal(248f, door.transform.eulerAngles.y, 2);
 
 		door.OpenDoor();
 		Frames(74);
@@ -51,7 +51,7 @@ public class DoorScrTests {
 		Frames(30);
 		door.OpenDoor();
 		Frames(80);
-		Assert.Equal(247.5f, door.transform.eulerAngles.y, 2);
+		Assert.Equal(248f, door.transform.eulerAngles.y, 2);
 		Assert.Equal("sound: DoorOpenSound\nsound: DoorCloseSound\nsound: DoorOpenSound\nsound: DoorOpenSound\n", sounds.ToString());
 	}
 
@@ -60,7 +60,7 @@ public class DoorScrTests {
 		door.reverseOpen = true;
 		door.OpenDoor();
 		Frames(80);
-		Assert.Equal(112.5f, door.transform.eulerAngles.y, 2);
+		Assert.Equal(112f, door.transform.eulerAngles.y, 2);
 	}
 
 	[Fact]
