@@ -48,8 +48,6 @@ public class PlayerScr : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		// A plain true used for the boolean comparisons below.
-		bool tempBool1 = true;
 		// Axis input
 		if (!fpsCameraScr.gamePaused) {
 			horizontalAxis = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal");
@@ -107,7 +105,7 @@ public class PlayerScr : MonoBehaviour {
 			// direction, which lets one speed value pass smoothly from forward to reverse.
 			moveDirection = transform.TransformDirection(Vector3.forward);
 			// Run
-			if (running == tempBool1) {
+			if (running) {
 				if (currentMoveVelocity < runSpeed) {
 					// Each frame the speed moves toward the target and is clamped on arrival. For
 					// example, with startMoveVelocity 10 at 60 fps, each step is about 0.167, so
@@ -144,7 +142,7 @@ public class PlayerScr : MonoBehaviour {
 		if (walkingBack) {
 			moveDirection = transform.TransformDirection(Vector3.forward);
 			// Run
-			if (running == tempBool1) {
+			if (running) {
 				if (currentMoveVelocity > -runSpeed) {
 					currentMoveVelocity -= startMoveVelocity * Time.deltaTime;
 					if (currentMoveVelocity < -runSpeed) {
@@ -180,7 +178,7 @@ public class PlayerScr : MonoBehaviour {
 			// and negative means left.
 			moveDirection2 = transform.TransformDirection(Vector3.right);
 			// Run Stafe
-			if (running == tempBool1) {
+			if (running) {
 				if (currentStrafeVelocity < runSpeed) {
 					currentStrafeVelocity += startMoveVelocity * Time.deltaTime;
 					if (currentStrafeVelocity > runSpeed) {
@@ -214,7 +212,7 @@ public class PlayerScr : MonoBehaviour {
 		if (strafingLeft) {
 			moveDirection2 = transform.TransformDirection(Vector3.right);
 			// Run  strafe left
-			if (running == tempBool1) {
+			if (running) {
 				if (currentStrafeVelocity > -runSpeed) {
 					currentStrafeVelocity -= startMoveVelocity * Time.deltaTime;
 					if (currentStrafeVelocity < -runSpeed) {
@@ -339,7 +337,7 @@ public class PlayerScr : MonoBehaviour {
 		// Horizontal movement is flattened before the vertical part is built, so the player's
 		// pitch never adds height.
 		moveDirection.y = 0;
-		if (jumping == tempBool1) {
+		if (jumping) {
 			if (currentJumpVelocity < jumpForce) {
 				currentJumpVelocity += reduceJumpVelocity * Time.deltaTime;
 				if (currentJumpVelocity >= jumpForce) {
@@ -357,7 +355,7 @@ public class PlayerScr : MonoBehaviour {
 		//  Handling of all the movement coming from the player controller.
 		characterController.Move(moveDirection * Time.deltaTime);
 		// Set to False
-		if (characterController.isGrounded == tempBool1) jumping = false;
+		if (characterController.isGrounded) jumping = false;
 		// Controller velocity in local space
 		controllerVelocity = transform.InverseTransformDirection(characterController.velocity);
 		//  Work-around to make sure the player doesn't resume walk speed when he bumps into an object
