@@ -28,8 +28,7 @@ public class DoorScr : MonoBehaviour
 	
 	public virtual void  Update ()
 	{
-		bool activeState = true;
-		if (openingDoor == activeState) {
+		if (openingDoor) {
 			if (reverseOpen == false) {
 				currentRotation = Math.Min(rotateSpeed * Time.deltaTime, 112 - totalRotation);
 				totalRotation += currentRotation;
@@ -43,7 +42,7 @@ public class DoorScr : MonoBehaviour
 				transform.Rotate(Vector3.up * currentRotation);
 				if (!(totalRotation < 112)) {openingDoor = false;}
 			}
-		} else if (closingDoor == activeState) {
+		} else if (closingDoor) {
 			if (reverseOpen == false) {
 				currentRotation = Math.Min(rotateSpeed * Time.deltaTime, 112 - totalRotation);
 				totalRotation += currentRotation;
@@ -65,19 +64,18 @@ public class DoorScr : MonoBehaviour
 	/// </summary>
 	public virtual void  OpenDoor ()
 	{
-		bool activeState = true;
 		if (isLocked == false) {
 			if (doorIsOpen == false) {
 				currentRotation = 0;
 				// A swing that is cut short turns back over only the part it has swung.
-				if (closingDoor == activeState) {totalRotation = 112 - totalRotation;} else {totalRotation = 0;}
+				if (closingDoor) {totalRotation = 112 - totalRotation;} else {totalRotation = 0;}
 				closingDoor = false;
 				openingDoor = true;
 				doorIsOpen = true;
 				doorOpenSnd.Play();
-			} else if (doorIsOpen == activeState) {
+			} else if (doorIsOpen) {
 				currentRotation = 0;
-				if (openingDoor == activeState) {totalRotation = 112 - totalRotation;} else {totalRotation = 0;}
+				if (openingDoor) {totalRotation = 112 - totalRotation;} else {totalRotation = 0;}
 				openingDoor = false;
 				closingDoor = true;
 				doorIsOpen = false;
